@@ -1,0 +1,5 @@
+public enum FlipSide
+{
+    Front,
+    Back
+}

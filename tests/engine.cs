@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test is a new run of the game, as the engine gives when play starts: an empty scene, the
+/// scripts' static state at its start, an empty persistent data folder, and the console read.
+/// </summary>
+static class engine
+{
+    public static StringWriter output;
+
+    public static void new_run()
+    {
+        MonoBehaviour.all.Clear();
+        MonoBehaviour.coroutines.Clear();
+        foreach (Type type in new[] { typeof(firebase_init), typeof(connection_manager_init), typeof(cp_init) })
+        {
+            type.GetField("_is_started_once", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        }
+        foreach (FieldInfo field in typeof(RunTimeReskinData).GetFields())
+        {
+            field.SetValue(null, null);
+        }
+        abmob_manager.Instance = new abmob_manager();
+        current_session.Instance = new current_session();
+        cp_manager.Instance = new cp_manager();
+        MBFeatureCard.index = 0;
+        string data = Path.Combine(AppContext.BaseDirectory, "persistent_data");
+        if (Directory.Exists(data))
+        {
+            Directory.Delete(data, true);
+        }
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
+        output = new StringWriter();
+        Console.SetOut(output);
+    }
+
+    public static void frames(float seconds)
+    {
+        for (float time = 0; time < seconds; time += 0.03f)
+        {
+            MonoBehaviour.RunFrame(0.03f);
+        }
+    }
+
+    public static Color parsed(string html)
+    {
+        Color color;
+        Assert.True(ColorUtility.TryParseHtmlString(html, out color));
+        return color;
+    }
+}
