@@ -36,8 +36,18 @@ static class engine
             Directory.Delete(data, true);
         }
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
+        hosts(1);
         output = new StringWriter();
         Console.SetOut(output);
+    }
+
+    /// <summary>
+    /// Points the campaign and connection hosts at this machine's port; nothing answers on port 1.
+    /// </summary>
+    public static void hosts(int port)
+    {
+        string local = "=http://127.0.0.1:" + port;
+        Environment.SetEnvironmentVariable("UNITY_WWW_HOSTS", "https://promo-campaigns.example" + local + " http://google.com" + local);
     }
 
     public static void frames(float seconds)
