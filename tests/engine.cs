@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +15,7 @@ static class engine
 {
     public static StringWriter output;
 
-    public static void new_run()
+    public static void new_run(bool keep_data = false)
     {
         MonoBehaviour.all.Clear();
         MonoBehaviour.coroutines.Clear();
@@ -31,7 +32,7 @@ static class engine
         cp_manager.Instance = new cp_manager();
         MBFeatureCard.index = 0;
         string data = Path.Combine(AppContext.BaseDirectory, "persistent_data");
-        if (Directory.Exists(data))
+        if (!keep_data && Directory.Exists(data))
         {
             Directory.Delete(data, true);
         }
@@ -56,6 +57,19 @@ static class engine
         {
             MonoBehaviour.RunFrame(0.03f);
         }
+    }
+
+    /// <summary>
+    /// Runs frames, in real time for what waits on the network, until done or 10 s have passed.
+    /// </summary>
+    public static bool until(Func<bool> done)
+    {
+        for (int frame = 0; frame < 2000 && !done(); frame++)
+        {
+            MonoBehaviour.RunFrame(0.03f);
+            Thread.Sleep(5);
+        }
+        return done();
     }
 
     public static Color parsed(string html)
