@@ -199,7 +199,6 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return new Quaternion { eulerAngles = _eulerAngles }; }
             set { eulerAngles = value.eulerAngles; }
         }
 
@@ -212,7 +211,7 @@ namespace UnityEngine
         }
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public struct Vector3
     {
@@ -504,8 +503,7 @@ namespace UnityEngine
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
         public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
-        public bool isDone { get { return _request.IsCompleted; } }
-        internal override bool keepWaiting { get { return !isDone; } }
+        internal override bool keepWaiting { get { return !_request.IsCompleted; } }
 
         public WWW(string url)
         {
