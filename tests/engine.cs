@@ -30,6 +30,7 @@ static class engine
         abmob_manager.Instance = new abmob_manager();
         current_session.Instance = new current_session();
         cp_manager.Instance = new cp_manager();
+        connection_manager.Instance = (connection_manager)Activator.CreateInstance(typeof(connection_manager), true);
         MBFeatureCard.index = 0;
         string data = Path.Combine(AppContext.BaseDirectory, "persistent_data");
         if (!keep_data && Directory.Exists(data))

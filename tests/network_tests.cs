@@ -93,8 +93,7 @@ public class network_tests : IDisposable
         start_server(data("[{\"normal_image_id\": 1, \"noraml_width\": 600, \"noraml_height\": 300, \"link\": \"" + _LINKS + "a\"}, {\"normal_image_id\": 2, \"noraml_width\": 600, \"noraml_height\": 300, \"link\": \"" + _LINKS + "b\"}]"));
         start_fetch();
 
-        Assert.True(engine.until(() => engine.output.ToString().Contains("ERROR validations")));
-        Assert.Equal(1, loaded_campaigns());
+        Assert.True(engine.until(() => engine.output.ToString().Contains("ERROR validations") && loaded_campaigns() == 1));
         Assert.Equal(_LINKS + "a", cp_manager.Instance.GetCpData().link);
     }
 
