@@ -113,10 +113,11 @@ public class game_scene
             lines.CompleteAdding();
         }) { IsBackground = true }.Start();
 
+        string usage = "commands: click N (0 to " + (card_count - 1) + "), back, link, close, wait S";
         game_scene scene = new game_scene(card_count);
         scene.run(0.5);
         Console.WriteLine(scene.describe());
-        Console.WriteLine("commands: click N, back, link, close, wait S");
+        Console.WriteLine(usage);
         while (!quit && !lines.IsCompleted)
         {
             string line;
@@ -146,7 +147,7 @@ public class game_scene
             }
             else if (words.Length != 2 || words[0] != "wait" || !double.TryParse(words[1], out seconds))
             {
-                Console.WriteLine("commands: click N (0 to " + (card_count - 1) + "), back, link, close, wait S");
+                Console.WriteLine(usage);
                 continue;
             }
             if (!quit)
