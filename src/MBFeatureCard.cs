@@ -10,7 +10,7 @@ public class MBFeatureCard : MonoBehaviour
 
     /// <summary>
     /// This static counter is shared by every instance, so each new card takes the next sprite in
-    /// load order; it is never reset, and it runs past the end once it reaches the sprite count.
+    /// load order, starting again from the first once it reaches the sprite count.
     /// </summary>
     public static int index = 0;
     string _CARDS_FOLDER = "cards_front";
@@ -18,7 +18,7 @@ public class MBFeatureCard : MonoBehaviour
     public void Start()
     {
         var _cards = Resources.LoadAll<Sprite>(this._CARDS_FOLDER);
-        Sprite _card_sprite = _cards[index];
+        Sprite _card_sprite = _cards[index % _cards.Length];
 
         Pic.sprite = _card_sprite;
 

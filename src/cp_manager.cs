@@ -121,8 +121,8 @@ public class cp_manager
     /// </summary>
     bool checkIfAllReqSuc(int req_supposed)
     {
-        // The count is never reset across watchdog passes, so repeated fetches can push it past
-        // the expected number.
+        // The count is reset with each pass's new list; a slow pass that overlaps the next can
+        // still push it past the expected number.
         if (req_supposed < _requested_suc_number)
         {
             Debug.Log("ERROR checkIfAllReqSuc: there is too mant requsts, it can be bug in watchdog!! req_supposed:" + req_supposed + "actualy has:" + _requested_suc_number);
@@ -130,7 +130,7 @@ public class cp_manager
         return req_supposed <= _requested_suc_number;
     }
     /// <summary>
-    /// This counter is shared across all fetch passes and every campaign.
+    /// This counter is shared by every campaign of the latest fetch pass.
     /// </summary>
     int _requested_suc_number = 0;
     System.Collections.IEnumerator tryGetcampaign(MonoBehaviour mb)
@@ -167,8 +167,9 @@ public class cp_manager
                 else
                 {
                     // Each good reply replaces the list, dropping sprites loaded by earlier
-                    // passes.
-                    _visual_data = new List<cp_visual_data>(cp_campaign_data.campaigns.Length);
+                    // passes; their late images go to their own list.
+                    List<cp_visual_data> visual_data = _visual_data = new List<cp_visual_data>(cp_campaign_data.campaigns.Length);
+                    _requested_suc_number = 0;
                     for (int i = 0; i < cp_campaign_data.campaigns.Length; i++)
                     {
                         cp_visual_data cp_visual_data = new cp_visual_data();
@@ -215,7 +216,7 @@ public class cp_manager
                             // empty link leaves it out even though the image loaded.
                             if (cp_visual_data.isReady())
                             {
-                                _visual_data.Add(cp_visual_data);
+                                visual_data.Add(cp_visual_data);
                             }
                         }, error_cb, normal_validations);
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -59,13 +60,14 @@ public class startup_tests
     {
         engine.new_run();
         Sprite[] fronts = Resources.LoadAll<Sprite>("cards_front");
-        MBFeatureCard[] feature_cards = { feature_card(), feature_card() };
+        MBFeatureCard[] feature_cards = Enumerable.Range(0, fronts.Length + 1).Select(i => feature_card()).ToArray();
         Image title = new GameObject("title").AddComponent<MBFeatureText>().GetComponent<Image>();
 
         engine.frames(0.03f);
 
         Assert.Equal(fronts[0].name, feature_cards[0].Pic.sprite.name);
         Assert.Equal(fronts[1].name, feature_cards[1].Pic.sprite.name);
+        Assert.Equal(fronts[0].name, feature_cards[fronts.Length].Pic.sprite.name);
         Assert.Equal(engine.parsed(generated_reskinData.Level6BackCardColor), feature_cards[1].Edge.color);
         Assert.Equal(engine.parsed(generated_reskinData.CardBackgroundColor), feature_cards[1].BG.color);
         Assert.Equal(engine.parsed(generated_reskinData.MemmoryGameColor), title.color);
