@@ -91,7 +91,7 @@ public class Fader {
     var alphaValue = _MaxAlpha();
     // The loop runs until alpha goes past the range, so the last frame sets a clamped 0 or 1.
     while ((alphaValue >= 0 && fadingOut) || (alphaValue <= 1 && !fadingOut)) {
-      alphaValue += Time.deltaTime * fadingOutSpeed;;
+      alphaValue += Time.deltaTime * fadingOutSpeed;
       for(int i=0; i<_rendererObjects.Length; ++i) {
         // Colours cached at the first fade keep their RGB; only the alpha changes each frame.
         Color color = _colors != null ? _colors[i]:_rendererObjects[i].material.color;
