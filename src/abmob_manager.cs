@@ -67,8 +67,8 @@ public class abmob_manager
         }
         // At least 50 seconds must pass between interstitials, counted from the last show time in
         // the current session.
-        System.TimeSpan today_timespan = TimeSpan.FromTicks(DateTime.Now.Ticks - current_session.Instance.GetLastInterShow());
-        if (today_timespan.TotalSeconds < 50)
+        System.TimeSpan since_last_inter = TimeSpan.FromTicks(DateTime.Now.Ticks - current_session.Instance.GetLastInterShow());
+        if (since_last_inter.TotalSeconds < 50)
         {
             return false;
         }
